@@ -14,8 +14,9 @@ internal static unsafe partial class Module
         {
             zoomx = -zoomx;
         }
-        float c = cosf(rot * 3.1415926f / 180);
-        float s = sinf(rot * 3.1415926f / 180);
+        float angle = rot * 3.1415926f / 180;
+        float c = cosf(angle);
+        float s = sinf(angle);
         D3DXMATRIX matrix = default;
         matrix._11 = zoomx * c;
         matrix._12 = zoomx * s;

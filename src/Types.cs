@@ -1,10 +1,10 @@
 // The game's own structs, with the fields that Module reads or writes.
 
-internal unsafe struct ABLITY
+internal struct ABLITY
 {
 }
 
-internal unsafe struct _SCRIPT
+internal struct _SCRIPT
 {
     public int type;
     public int imagenum;
@@ -72,7 +72,7 @@ internal unsafe struct _CONT
     public fixed int forcekey[16];
 }
 
-internal unsafe struct _CAPTURETYPE
+internal struct _CAPTURETYPE
 {
     public int x;
     public int y;
@@ -90,13 +90,13 @@ internal unsafe struct stype
     public IDirect3DTexture9* p;
 }
 
-internal unsafe struct _VSCRIPTTYPE
+internal struct _VSCRIPTTYPE
 {
     public int use;
     public int scenestatus;
 }
 
-internal unsafe struct _POLYCELTYPE
+internal struct _POLYCELTYPE
 {
     public float x1;
     public float y1;
