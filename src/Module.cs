@@ -251,9 +251,9 @@ internal static unsafe partial class Module
     /// <summary>
     /// Copies the 16-bit value as raw bits; no conversion takes place.
     /// </summary>
-    public static D3DXFLOAT16* va(D3DXFLOAT16* b, D3DXFLOAT16* __unnamed000)
+    public static D3DXFLOAT16* d3dxfloat16(D3DXFLOAT16* b, D3DXFLOAT16* source)
     {
-        *(ushort*)b = *(ushort*)__unnamed000;
+        *b = *source;
         return b;
     }
 
@@ -490,15 +490,16 @@ internal static unsafe partial class Module
         return result;
     }
 
-    public static D3DXMATRIX* vb(D3DXMATRIX* b) => b;
-    public static D3DXVECTOR2* vc(D3DXVECTOR2* b, float x, float y)
+    public static D3DXMATRIX* d3dxmatrix(D3DXMATRIX* b) => b;
+
+    public static D3DXVECTOR2* d3dxvector2(D3DXVECTOR2* b, float x, float y)
     {
         b->x = x;
         b->y = y;
         return b;
     }
 
-    public static D3DXVECTOR3* vd(D3DXVECTOR3* b, float x, float y, float z)
+    public static D3DXVECTOR3* d3dxvector3(D3DXVECTOR3* b, float x, float y, float z)
     {
         b->x = x;
         b->y = y;
