@@ -442,52 +442,44 @@ internal static unsafe partial class Module
         return result;
     }
 
-    public static float cosf(float _X)
+    public static float cosf(float value)
     {
-        float result = (float)cos((double)_X);
-        return result;
+        return (float)cos((double)value);
     }
 
-    public static float fabsf(float _X)
+    public static float fabsf(float value)
     {
-        float result = (float)fabs(_X);
-        return result;
+        return (float)fabs(value);
     }
 
-    public static float sinf(float _X)
+    public static float sinf(float value)
     {
-        float result = (float)sin((double)_X);
-        return result;
+        return (float)sin((double)value);
     }
 
-    public static float sqrtf(float _X)
+    public static float sqrtf(float value)
     {
-        float result = (float)sqrt((double)_X);
-        return result;
+        return (float)sqrt((double)value);
     }
 
-    public static float abs(float _X)
+    public static float abs(float value)
     {
-        float result = fabsf(_X);
-        return result;
+        return fabsf(value);
     }
 
-    public static float cos(float _X)
+    public static float cos(float value)
     {
-        float result = cosf(_X);
-        return result;
+        return cosf(value);
     }
 
-    public static float sin(float _X)
+    public static float sin(float value)
     {
-        float result = sinf(_X);
-        return result;
+        return sinf(value);
     }
 
-    public static float sqrt(float _X)
+    public static float sqrt(float value)
     {
-        float result = sqrtf(_X);
-        return result;
+        return sqrtf(value);
     }
 
     public static D3DXMATRIX* d3dxmatrix(D3DXMATRIX* b) => b;
