@@ -355,14 +355,12 @@ internal static unsafe partial class Module
                             {
                                 if (ctr[i].chlevel != -1)
                                 {
-                                    result = 0;
-                                    return result;
+                                    return 0;
                                 }
                             }
                             if (chlevel == ctr[i].special_level & ctr[i].special_level != -1)
                             {
-                                result = 0;
-                                return result;
+                                return 0;
                             }
                         }
                         else if (*mpflag == 1)
@@ -373,16 +371,14 @@ internal static unsafe partial class Module
                                 {
                                     *mygauge -= ctr[i].consume;
                                     *mpflag = 0;
-                                    result = 0;
-                                    return result;
+                                    return 0;
                                 }
                             }
                             if (chlevel == ctr[i].special_level & ctr[i].special_level != -1)
                             {
                                 *mygauge -= ctr[i].consume;
                                 *mpflag = 0;
-                                result = 0;
-                                return result;
+                                return 0;
                             }
                         }
                     }
@@ -406,40 +402,34 @@ internal static unsafe partial class Module
         {
             ImmReleaseContext(imm_hwnd, himc);
         }
-        int result = 1;
-        return result;
+        return 1;
     }
 
     public static int IME_getstatus(uint* dwConv, uint* dwSent)
     {
-        int result = ImmGetConversionStatus(himc, dwConv, dwSent);
-        return result;
+        return ImmGetConversionStatus(himc, dwConv, dwSent);
     }
 
     public static int IME_setstatus(uint dwConv, uint dwSent)
     {
-        int result = ImmSetConversionStatus(himc, dwConv, dwSent);
-        return result;
+        return ImmSetConversionStatus(himc, dwConv, dwSent);
     }
 
     public static int IME_getcompstring(uint flag, void* buffer, uint size)
     {
-        int result = ImmGetCompositionStringA(himc, flag, buffer, size);
-        return result;
+        return ImmGetCompositionStringA(himc, flag, buffer, size);
     }
 
     public static int IME_get_string(sbyte* buffer, int size)
     {
         // Index 8 is passed through unchanged to ImmGetCompositionStringA. size is in bytes, and
         // the returned text is not NUL-terminated by this call.
-        int result = IME_getcompstring(8, buffer, (uint)size);
-        return result;
+        return IME_getcompstring(8, buffer, (uint)size);
     }
 
     public static int ime_get_ring_index()
     {
-        int result = ime_ring_top;
-        return result;
+        return ime_ring_top;
     }
 
     public static float cosf(float value)
@@ -510,8 +500,7 @@ internal static unsafe partial class Module
 
     public static uint Getcurrenttime()
     {
-        uint result = timeGetTime() - global_current_time;
-        return result;
+        return timeGetTime() - global_current_time;
     }
 
     /// <summary>
@@ -596,8 +585,7 @@ internal static unsafe partial class Module
     {
         now_rand_seed *= 1103515245;
         now_rand_seed += 12345;
-        uint result = now_rand_seed / 65535 % 32768;
-        return result;
+        return now_rand_seed / 65535 % 32768;
     }
 
     /// <summary>
@@ -1053,8 +1041,7 @@ internal static unsafe partial class Module
     public static int countpresskey(int counter) {
         // Keeps only bits 16, 32, 64 and 128. The result is their sum as a mask, not the number of
         // keys pressed. Example: 16 | 64 gives 80.
-        int result = (counter & 16) + (counter & 32) + (counter & 64) + (counter & 128);
-        return result;
+        return (counter & 16) + (counter & 32) + (counter & 64) + (counter & 128);
     }
 
     /// <summary>
@@ -1112,28 +1099,23 @@ internal static unsafe partial class Module
         storyrunmode = 0;
         runstate = 1;
         storystatus = 0;
-        bool result = true;
-        return result;
+        return true;
     }
 
     public static int net_check() {
-        int result = global_netswitch;
-        return result;
+        return global_netswitch;
     }
 
     public static int get_connect_num() {
-        int result = id_index;
-        return result;
+        return id_index;
     }
 
     public static int get_server_clientmode() {
-        int result = netmode;
-        return result;
+        return netmode;
     }
 
     public static int opensession(int mode) {
-        int result = 1;
-        return result;
+        return 1;
     }
 
     /// <summary>
@@ -1182,7 +1164,6 @@ internal static unsafe partial class Module
             dd[i].p = null;
             i++;
         }
-        int result = 1;
-        return result;
+        return 1;
     }
 }

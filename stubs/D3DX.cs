@@ -28,8 +28,7 @@ internal unsafe struct ID3DXSprite
     public int SetTransform(D3DXMATRIX* matrix)
     {
         transform = *matrix;
-        int result = 0;
-        return result;
+        return 0;
     }
 
     public int Draw(IDirect3DTexture9* texture, tagRECT* srcrect, D3DXVECTOR3* center, D3DXVECTOR3* position, uint color)
@@ -39,7 +38,6 @@ internal unsafe struct ID3DXSprite
         draws[drawcount].transform = transform;
         draws[drawcount].color = color;
         drawcount++;
-        int result = 0;
-        return result;
+        return 0;
     }
 }
