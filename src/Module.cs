@@ -599,28 +599,24 @@ internal static unsafe partial class Module
         float result;
         if (remain >= use)
         {
-            remain -= use;
-            *gauge = remain;
+            *gauge = remain - use;
             result = 1f;
         }
         else
         {
-            float rate;
             // Can be reached only when use is 0 and the gauge is negative, because a gauge of 0 or
             // more always covers a use of 0. Returning 0.01 instead of dividing keeps the result
             // finite, and the gauge is clamped to 0.
             if (use == 0)
             {
                 *gauge = 0f;
-                rate = 0.01f;
+                result = 0.01f;
             }
             else
             {
-                rate = remain / use;
-                remain = 0f;
-                *gauge = remain;
+                result = remain / use;
+                *gauge = 0f;
             }
-            result = rate;
         }
         return result;
     }
@@ -634,7 +630,7 @@ internal static unsafe partial class Module
     /// </summary>
     public static int checkcontrol(int key, _CONT* ctr, int total, int inflag, int chlevel, int myx, int myy, int ex, int ey, float* mygauge, int* mpflag, int* dir, int sw)
     {
-        int level = default;
+        int level = 0;
         int i;
         int j;
         int result = -1;
@@ -934,9 +930,8 @@ internal static unsafe partial class Module
     /// </summary>
     public static void my_rotate(int rot, float* x, float* y)
     {
-        float newy;
         float newx = (float)(*x * cos(rot * 3.1415926 / 180) - *y * sin(rot * 3.1415926 / 180));
-        newy = (float)(*x * sin(rot * 3.1415926 / 180) + *y * cos(rot * 3.1415926 / 180));
+        float newy = (float)(*x * sin(rot * 3.1415926 / 180) + *y * cos(rot * 3.1415926 / 180));
         *x = newx;
         *y = newy;
     }
